@@ -171,8 +171,8 @@ public class UIhandler : MonoBehaviour
                 PlayerPrefs.SetInt("santa", 1);
                 break;
             case "santa2":
-                // Both paid skins test the same "lock" flag being 0, so buying either one sets it
-                // to 1 and blocks buying the other.
+                // The paid skins unlock in order, as LockButtons reads "lock": skin 2 at lock 0
+                // sets 1, skin 3 at lock 1 sets 2.
                 if (PlayerPrefs.GetInt("lock") == 0 && price[0] <= PlayerPrefs.GetInt("Stars"))  //checking for first skin's purchase
                 {
                     PlayerPrefs.SetInt("lock", 1);
@@ -187,9 +187,9 @@ public class UIhandler : MonoBehaviour
                 break;
 
             case "santa3":
-                if (PlayerPrefs.GetInt("lock") == 0 && price[1] <= PlayerPrefs.GetInt("Stars"))   //checking for second skin's purchase
+                if (PlayerPrefs.GetInt("lock") == 1 && price[1] <= PlayerPrefs.GetInt("Stars"))   //checking for second skin's purchase
                 {
-                    PlayerPrefs.SetInt("lock", 1);
+                    PlayerPrefs.SetInt("lock", 2);
                     PlayerPrefs.SetInt("Stars", PlayerPrefs.GetInt("Stars") - price[1]);
                     lockbtn[1].transform.GetChild(0).gameObject.SetActive(false);
 
