@@ -23,16 +23,19 @@ public static class Host
         Engine.scenes["Gameplay"] = Build;
         Application.LoadLevel("Gameplay");
         Engine.Frame(Step);
-        for (string line; !Engine.quit && (line = input.ReadLine()) != null; Engine.Frame(Step))
-        {
-            Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Append("").ToArray());
-        }
+        for (string line; !Engine.quit && (line = input.ReadLine()) != null;) Do(line);
     }
 
-    static void Command(string[] words)
+    /// <summary>The block that is moving now, if any.</summary>
+    public static blockmovement MovingBlock() =>
+        Engine.objects.Select(o => o.GetComponent<blockmovement>()).LastOrDefault(b => b && b.stop && b.gameObject.activeInHierarchy);
+
+    /// <summary>Runs one command, then one frame.</summary>
+    public static void Do(string line)
     {
+        var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Append("").ToArray();
         var player = GameObject.FindGameObjectWithTag("Player");
-        var block = Engine.objects.Select(o => o.GetComponent<blockmovement>()).LastOrDefault(b => b && b.stop && b.gameObject.activeInHierarchy);
+        var block = MovingBlock();
         switch (words[0])
         {
             case "": break;
@@ -56,6 +59,7 @@ public static class Host
             case "show": Show(player, block); break;
             default: Console.WriteLine("unknown command: " + words[0]); break;
         }
+        Engine.Frame(Step);
     }
 
     /// <summary>a meets b: a trigger message, then a collision message where asked.</summary>
