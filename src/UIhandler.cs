@@ -278,10 +278,13 @@ public class UIhandler : MonoBehaviour
                 }
             case "no":
                 {
-                    // Closing the exit prompt always resumes time, even if the game was paused
-                    // before the prompt opened.
+                    // Closing the exit prompt resumes time unless the pause or game over popup
+                    // is still shown behind it.
                     exitpop.SetActive(false);
-                    Time.timeScale = 1;
+                    if (!pasuePopup.activeSelf && !GameoverPopup.activeSelf)
+                    {
+                        Time.timeScale = 1;
+                    }
                     break;
                 }
             case "rate":
