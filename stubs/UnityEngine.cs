@@ -205,7 +205,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
         public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -291,14 +290,12 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-        public void Play() { isPlaying = true; Console.WriteLine("particles " + gameObject.name); }
+        public void Play() { Console.WriteLine("particles " + gameObject.name); }
     }
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying;
-        public void Play() { isPlaying = true; Console.WriteLine("sound " + gameObject.name); }
+        public void Play() { Console.WriteLine("sound " + gameObject.name); }
     }
 
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
