@@ -1,10 +1,10 @@
 using UnityEngine;
 
+public enum ParticleEvent{None,Attack,UI}
+
 /// <summary>
 /// Shared ad hook interface; each method matches one game moment where an ad can be shown.
 /// </summary>
-public enum ParticleEvent{None,Attack,UI}
-
 public interface AdsPlacement{
 
 
