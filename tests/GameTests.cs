@@ -7,12 +7,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job of the game, run through the example's own scene and typed commands.</summary>
-public class JobTests
+/// <summary>Each part of the game, run through the example's own scene and typed commands.</summary>
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         PlayerPrefs.DeleteAll();
         Console.SetOut(output);
@@ -36,7 +36,7 @@ public class JobTests
     static int[] Prefs() => new[] { "Stars", "score", "lock", "santa", "gameoverAds" }.Select(PlayerPrefs.GetInt).ToArray();
 
     [Fact]
-    public void Job1_Menu()
+    public void Menu()
     {
         Play("");
         int shown = Enumerable.Range(0, 4).Single(i => UI.Bgselection[i].activeSelf);
@@ -49,7 +49,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_Play()
+    public void PlayButton()
     {
         Play("click santa2; click play");
         Assert.True(UI.GamePlay.activeSelf && UI.uperBar.activeSelf && !UI.MainMenu.activeSelf);
@@ -63,7 +63,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_Jump()
+    public void Jump()
     {
         Play("click play; tap");
         var body = Player.GetComponent<Rigidbody2D>();
@@ -78,7 +78,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_LandAndScore()
+    public void LandAndScore()
     {
         Play("click play; tap; land");
         Assert.Equal("1", PC.Blocktext.text);
@@ -126,7 +126,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_KnockedOff()
+    public void KnockedOff()
     {
         Play("click play; frames 60; hit");
         var body = Player.GetComponent<Rigidbody2D>();
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_FallAndDrop()
+    public void FallAndDrop()
     {
         Play("click play; fall");
         Assert.Equal(1, Count("particles DeathParticles"));
@@ -162,7 +162,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_GameoverPopup()
+    public void GameoverPopup()
     {
         Play("click play; hit; click gameover");
         Assert.Equal(0, Time.timeScale);
@@ -171,7 +171,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_Restart()
+    public void Restart()
     {
         Play("click play; land; hit; click gameover; click restart");
         Assert.Equal(1, Time.timeScale);
@@ -186,7 +186,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_Pause()
+    public void Pause()
     {
         Play("click play; click pause");
         Assert.Equal(0, Time.timeScale);
@@ -199,7 +199,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_Shop()
+    public void Shop()
     {
         Play("click shop");
         Assert.True(UI.shop.activeSelf && !UI.MainMenu.activeSelf);
@@ -217,7 +217,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_Stars()
+    public void Stars()
     {
         Play("press space");
         Assert.Equal(500, PlayerPrefs.GetInt("Stars"));
@@ -226,7 +226,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_ExitPrompt()
+    public void ExitPrompt()
     {
         Play("press escape; press escape; press escape");
         Assert.True(UI.exitpop.activeSelf);
@@ -241,7 +241,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_Links()
+    public void Links()
     {
         Play("click rate; click more; click policy");
         Assert.Equal(1, Count("open URL https://play.google.com/store/apps/details?id=" + Application.identifier));
@@ -249,7 +249,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_Birds()
+    public void Birds()
     {
         Play("click play");
         var birds = Engine.objects.Select(o => o.GetComponent<birdsmove>()).Single(b => b).transform;
@@ -263,7 +263,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_AdMoments()
+    public void AdMoments()
     {
         Play("");
         AdsPlacement ads = AdsManager.Instance;
